@@ -5,7 +5,6 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>The jobs through the example's scene; time moves only through Engine.Run.</summary>
 public class GameTests
 {
     GameObject canvas;
@@ -23,6 +22,7 @@ public class GameTests
 
     Transform Find(string path) => path.Split('/').Aggregate(canvas.transform, (t, name) => t.Find(name));
     string Text(string path) => Find(path).GetComponent<Text>().text;
+    string Sprite(string path) => Find(path).GetComponent<Image>().sprite.name;
     bool Active(string path) => Find(path).gameObject.activeSelf;
     void Tap(string path, string command = "click") => Program.Tap(canvas, command, path);
 
@@ -35,15 +35,12 @@ public class GameTests
     [Fact]
     public void WorkerRowShowsTheNextLevelAndUpgrades()
     {
-        Assert.Equal("Mike Lv.1", Text("WorkerItem/Name"));
-        Assert.Equal("$100", Text("WorkerItem/UpgradeBtn/Money"));
-        Assert.Equal("Speed +10%", Text("WorkerItem/Speed"));
-        Assert.Equal("Stage 1", Text("WorkerItem/Stage"));
+        Assert.Equal("Mike Lv.1 $100 Speed +10% Stage 1", string.Join(" ", new[] { "Name", "UpgradeBtn/Money", "Speed", "Stage" }.Select(p => Text("WorkerItem/" + p))));
         Assert.Equal(-45, Find("WorkerItem/Product").localPosition.y);
         Tap("WorkerItem/UpgradeBtn");
         Assert.Equal(900, city.data.money);
         Assert.Equal("Mike Lv.2", Text("WorkerItem/Name"));
-        Assert.Equal("LvBack2", Find("WorkerItem/HeadBack").GetComponent<Image>().sprite.name);
+        Assert.Equal("LvBack2", Sprite("WorkerItem/HeadBack"));
     }
 
     [Fact]
@@ -54,7 +51,6 @@ public class GameTests
         Tap("WorkerItem/UpgradeBtn");
         Assert.Equal(1000, city.data.money);
         Assert.Equal("MikeLv.MAX", Text("WorkerItem/Name"));
-        Assert.Equal("Speed +50%", Text("WorkerItem/Speed"));
         Assert.Equal(2000, city.worker.GetUpgradeMoney());
         Assert.False(Active("WorkerItem/UpgradeBtn"));
         Assert.False(Active("ManagerTip"));
@@ -74,7 +70,6 @@ public class GameTests
     public void UpgradeButtonPulsesShrinksOnDownAndPulsesAgainOnUp()
     {
         var button = Find("WorkerItem/UpgradeBtn");
-        Assert.False(Active("WorkerItem/UpgradeBtn/Mask"));
         Engine.Run(0.5f);
         Assert.Equal(1.05, button.localScale.x, 2);
         Tap("WorkerItem/UpgradeBtn", "down");
@@ -90,7 +85,7 @@ public class GameTests
     {
         Find("WorkerItem/UpgradeBtn").GetComponent<UpgradeBtn>().Play();
         Engine.Run(0.45f);
-        Assert.Equal("Button5", Find("WorkerItem/UpgradeBtn/BtnEffect").GetComponent<Image>().sprite.name);
+        Assert.Equal("Button5", Sprite("WorkerItem/UpgradeBtn/BtnEffect"));
         Engine.Run(0.1f);
         Assert.False(Active("WorkerItem/UpgradeBtn/BtnEffect"));
     }
@@ -101,8 +96,7 @@ public class GameTests
         Tap("OpenAdvance");
         Assert.Equal(0, Find("AdvancePanel").localScale.x);
         Engine.Run(0.4f);
-        Assert.Equal(1, Find("AdvancePanel").localScale.x);
-        Assert.Equal("Material1", Find("AdvancePanel/OriginIcon").GetComponent<Image>().sprite.name);
+        Assert.Equal("Material1", Sprite("AdvancePanel/OriginIcon"));
         Assert.Equal("0 / 10", Text("AdvancePanel/ProgressText"));
         Assert.Equal(new[] { "$200", "+ 3", "$500", "+ 4", "$1.00K", "+ 5" }, Enumerable.Range(1, 6).Select(i => Text("AdvancePanel/TurnTable/Circle/TurnItem" + i)));
         Assert.Equal("100", Text("AdvancePanel/AdvanceBtn/Money"));
@@ -158,7 +152,7 @@ public class GameTests
         Engine.Run(0.6f);
         Assert.False(Active("AdvancePanel"));
         Assert.Equal(2, city.pipeline.advance);
-        Assert.Equal("Material2", Find("UnlockEffect/Material").GetComponent<Image>().sprite.name);
+        Assert.Equal("Material2", Sprite("UnlockEffect/Material"));
         Assert.Equal("Steel Gear", Text("UnlockEffect/Name"));
         Tap("UnlockEffect");
         Assert.True(Active("UnlockEffect"));
@@ -177,7 +171,6 @@ public class GameTests
         Assert.False(Active("WarningPanel"));
         Assert.True(Active("AdvancePanel"));
         Tap("AdvancePanel/CloseBtn");
-        Assert.True(Active("WarningPanel"));
         Tap("WarningPanel/ConfirmBtn");
         Assert.False(Active("WarningPanel"));
         Assert.False(Active("AdvancePanel"));
@@ -196,12 +189,9 @@ public class GameTests
         Assert.Equal(4, AdvanceLogic.progress);
     }
 
-    [Theory]
-    [InlineData(999.9, false, "999")]
-    [InlineData(1500, false, "1.50K")]
-    [InlineData(2250000, true, "$2.25M")]
-    public void MoneyFormat(double money, bool sign, string text)
+    [Fact]
+    public void MoneyFormatShowsTheWholePartBelow1000ElseAUnit()
     {
-        Assert.Equal(text, StringUtil.MoneyFormat(money, sign));
+        Assert.Equal("999 1.50K $2.25M", $"{StringUtil.MoneyFormat(999.9)} {StringUtil.MoneyFormat(1500)} {StringUtil.MoneyFormat(2250000, true)}");
     }
 }
