@@ -85,10 +85,12 @@ public static class Program
         return canvas;
     }
 
+    public static Transform Find(GameObject canvas, string path) => path.Split('/').Aggregate(canvas.transform, (t, name) => t.Find(name));
+
     /// <summary>click: pointer down, up and click; down or up: that one alone. Only an active object is hit.</summary>
     public static void Tap(GameObject canvas, string command, string path)
     {
-        var go = path.Split('/').Aggregate(canvas.transform, (t, name) => t.Find(name)).gameObject;
+        var go = Find(canvas, path).gameObject;
         var e = new PointerEventData();
         if (!go.activeInHierarchy) return;
         if (command != "up") go.GetComponent<IPointerDownHandler>()?.OnPointerDown(e);

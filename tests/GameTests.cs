@@ -20,7 +20,7 @@ public class GameTests
         canvas = Program.Build();
     }
 
-    Transform Find(string path) => path.Split('/').Aggregate(canvas.transform, (t, name) => t.Find(name));
+    Transform Find(string path) => Program.Find(canvas, path);
     string Text(string path) => Find(path).GetComponent<Text>().text;
     string Sprite(string path) => Find(path).GetComponent<Image>().sprite.name;
     bool Active(string path) => Find(path).gameObject.activeSelf;
