@@ -192,6 +192,7 @@ public class AdvancePanel : BaseUI
                 }
                 advanceMoneyText.text = StringUtil.MoneyFormat(AdvanceLogic.GetAdvanceMoney(ppData.tmpl["Advance"]),true);
                 advanceBtn.gameObject.SetActive(true);
+                SetAdvanceBtnState();
                 SetBtnsState();
                 // Clearing this last lets the next spin start only once the award and prices are
                 // updated.
@@ -231,7 +232,7 @@ public class AdvancePanel : BaseUI
 
     void SetAdvanceBtnState()
     {
-        if (AdvanceLogic.GetAdvanceMoney(ppData.tmpl["Advance"]) < CityManager.Instance().GetActiveCity().data.money)
+        if (AdvanceLogic.GetAdvanceMoney(ppData.tmpl["Advance"]) <= CityManager.Instance().GetActiveCity().data.money)
         {
             advanceBtn.GetComponent<UpgradeBtn>().SetEnabled();
             advanceBtn.GetComponent<Button>().enabled = true;

@@ -112,8 +112,8 @@ public class UnlockEffect : MonoBehaviour, IPointerClickHandler
             big.Kill();
             lightSmall.rotation = Quaternion.Euler(Vector3.zero);
 
-            // Throws if Play was called without a callback.
-            _onClose();
+            gameObject.SetActive(false);
+            _onClose?.Invoke();
         }
     }
 }

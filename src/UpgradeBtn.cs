@@ -62,8 +62,18 @@ public class UpgradeBtn : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         {
             effect.gameObject.SetActive(false);
         }
-        // Tweens on this transform would otherwise keep running while the object is inactive.
+        // Tweens on this transform would otherwise keep running while the object is inactive;
+        // OnEnable restarts the pulse.
         transform.DOKill(false);
+        transform.localScale = scale;
+    }
+
+    void OnEnable()
+    {
+        if (isEnabled)
+        {
+            transform.DOScale(scale * 1.05f, shakeInterval).SetLoops(-1, LoopType.Yoyo);
+        }
     }
 
     public void OnPointerDown(PointerEventData eventData)
@@ -81,6 +91,7 @@ public class UpgradeBtn : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     {
         if (isEnabled)
         {
+            transform.DOKill(false);
             transform.localScale = scale;
             // Releasing restarts the 1.05x yoyo pulse from the resting scale.
             transform.DOScale(scale * 1.05f, shakeInterval).SetLoops(-1, LoopType.Yoyo);

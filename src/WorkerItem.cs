@@ -146,8 +146,7 @@ public class WorkerItem : MonoBehaviour {
 
     void SetUpgradeBtnState()
     {
-        // Strictly less: money exactly equal to the cost still leaves the button disabled.
-        if (data.GetUpgradeMoney() < CityManager.Instance().GetActiveCity().data.money)
+        if (data.GetUpgradeMoney() <= CityManager.Instance().GetActiveCity().data.money)
         {
             upgradeBtn.GetComponent<UpgradeBtn>().SetEnabled();
             // The Button component is toggled too, so a click cannot get through while the mask is

@@ -57,12 +57,12 @@ public class GameTests
     }
 
     [Fact]
-    public void UpgradeWithMoneyAtThePriceIsMaskedAndDoesNothing()
+    public void UpgradeWithMoneyBelowThePriceIsMaskedAndDoesNothing()
     {
-        CityManager.Instance().AddMoney(-900);
+        CityManager.Instance().AddMoney(-901);
         Assert.True(Active("WorkerItem/UpgradeBtn/Mask"));
         Tap("WorkerItem/UpgradeBtn");
-        Assert.Equal(100, city.data.money);
+        Assert.Equal(99, city.data.money);
         Assert.Equal(0, city.worker.level);
     }
 
@@ -122,10 +122,12 @@ public class GameTests
         Assert.False(Active("AdvancePanel/AdvanceBtn"));
         int slot = (int)((360 - Find("AdvancePanel/TurnTable/Circle").rotation.eulerAngles.z) % 360 / 60) + 1;
         int prize = new[] { 200, 3, 500, 4, 1000, 5 }[slot - 1];
+        CityManager.Instance().AddMoney(-900 - (slot % 2 == 1 ? prize : 0));
         Engine.Run(2f);
-        Assert.Equal(slot % 2 == 1 ? 900 + prize : 900, city.data.money);
+        Assert.Equal(0, city.data.money);
         Assert.Equal((slot % 2 == 1 ? 0 : prize) + " / 10", Text("AdvancePanel/ProgressText"));
         Assert.True(Active("AdvancePanel/AdvanceBtn"));
+        Assert.True(Active("AdvancePanel/AdvanceBtn/Mask"));
     }
 
     [Fact]
@@ -158,6 +160,10 @@ public class GameTests
         Assert.True(Active("UnlockEffect"));
         Engine.Run(1.5f);
         Assert.Equal(1, Find("UnlockEffect/Material").localScale.x, 2);
+        Tap("UnlockEffect");
+        Assert.False(Active("UnlockEffect"));
+        Find("UnlockEffect").GetComponent<UnlockEffect>().Play("1", 3);
+        Engine.Run(1.5f);
         Tap("UnlockEffect");
         Assert.False(Active("UnlockEffect"));
     }
