@@ -18,7 +18,6 @@ public class ProductPipeline
     public void Advance()
     {
         advance++;
-        UnlockEffect effect = UIMain.instance.unlockEffect;
-        effect.Play(id, advance, () => effect.gameObject.SetActive(false));
+        UIMain.instance.unlockEffect.Play(id, advance);
     }
 }

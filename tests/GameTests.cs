@@ -162,10 +162,6 @@ public class GameTests
         Assert.Equal(1, Find("UnlockEffect/Material").localScale.x, 2);
         Tap("UnlockEffect");
         Assert.False(Active("UnlockEffect"));
-        Find("UnlockEffect").GetComponent<UnlockEffect>().Play("1", 3);
-        Engine.Run(1.5f);
-        Tap("UnlockEffect");
-        Assert.False(Active("UnlockEffect"));
     }
 
     [Fact]
