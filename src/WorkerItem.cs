@@ -25,11 +25,10 @@ public class WorkerItem : MonoBehaviour {
     /// </summary>
     public WorkerItem()
     {
-        List<Color> _templist = new List<Color>();
-        _templist.Add(new Color(24 / 255.0f, 162 / 255.0f, 7 / 255.0f));
-        _templist.Add(new Color(34 / 255.0f, 157 / 255.0f, 209 / 255.0f));
-        _templist.Add(new Color(155 / 255.0f, 89 / 255.0f, 223 / 255.0f));
-        colorList = _templist;
+        colorList = new List<Color>();
+        colorList.Add(new Color(24 / 255.0f, 162 / 255.0f, 7 / 255.0f));
+        colorList.Add(new Color(34 / 255.0f, 157 / 255.0f, 209 / 255.0f));
+        colorList.Add(new Color(155 / 255.0f, 89 / 255.0f, 223 / 255.0f));
     }
 
     void Awake() {
@@ -92,7 +91,7 @@ public class WorkerItem : MonoBehaviour {
     {
         if (data.IsLevelMax())
         {
-            nameText.text = LocalizationManager.Instance().GetText(data.Name) + "Lv." + "MAX";
+            nameText.text = LocalizationManager.Instance().GetText(data.Name) + "Lv.MAX";
             // At max the current level's colour is shown; otherwise the next level's, so level 0
             // picks index 0.
             nameText.color = colorList[data.level-1];
